@@ -88,7 +88,7 @@ public class Ninja : MonoBehaviour
         Gizmos.DrawLine(end, p);
 
         Gizmos.color = Color.green;
-        end = end + Vector3.right * slashRange;
+        end = p + Vector3.right * slashRange;
         Gizmos.DrawLine(p, end);
 
         Gizmos.color = Color.blue;
