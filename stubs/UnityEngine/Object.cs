@@ -21,8 +21,13 @@ namespace UnityEngine
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             GameObject clone = new GameObject(original.name);
+            // Copies of the components after the transform, with the same field values.
             foreach (Component c in original.components.Skip(1))
-                clone.components.Add(c.CopyTo(clone));
+            {
+                Component copy = (Component)c.MemberwiseClone();
+                copy.gameObject = clone;
+                clone.components.Add(copy);
+            }
             clone.transform.localScale = original.transform.localScale;
             clone.transform.position = position;
             clone.transform.rotation = rotation;
@@ -121,14 +126,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() where T : Component
         {
             return gameObject.GetComponentInChildren<T>();
-        }
-
-        // A copy with the same field values, on another object.
-        public Component CopyTo(GameObject other)
-        {
-            Component c = (Component)MemberwiseClone();
-            c.gameObject = other;
-            return c;
         }
     }
 
