@@ -179,10 +179,9 @@ public class Song
                 counter2 = (counter2 +1)%4;
             }
 
-            // This is inside the measure loop, so one end event is added per charted measure. All
-            // of them sit at length + 22 (two seconds at 170 bpm), which is 679.
-            events.Add(new BeatEventEndSong(length + TimeToBeat(2)));
         }
+        // One end event, at length + 22 (two seconds at 170 bpm), which is 679.
+        events.Add(new BeatEventEndSong(length + TimeToBeat(2)));
 
     }
 

@@ -73,7 +73,7 @@ public class GameTests
         Assert.Equal(new[] { 512, 520 }, beats.SkipWhile(b => b < 512).Take(2));
         Assert.Equal(632, beats.Last());
         Assert.Equal(98, beats.Length);
-        Assert.Equal(34, song.events.OfType<BeatEventEndSong>().Count(e => e.beat == 679));
+        Assert.Equal(679, Assert.Single(song.events.OfType<BeatEventEndSong>()).beat);
     }
 
     [Fact]
