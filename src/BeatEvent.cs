@@ -63,9 +63,9 @@ public class BeatEventProto : BeatEvent
 
     public override void OnSongBeat()
     {
-        // A hit may already have destroyed the obstacle, and the bool cast is false for destroyed
+        // A hit may already have destroyed the obstacle, and the bool conversion is false for destroyed
         // Unity objects.
-        if (!(bool)t)
+        if (!t)
             return;
         float scoreSpawnerPos = -2;
         // Passing world x -2 counts as a miss, and destroying the obstacle keeps it from missing
