@@ -189,8 +189,8 @@ public class Song
     {
         // bpm counts quarter beats per minute, so sixteenth steps per second are bpm * 4 / 60 =
         // bpm / 15. For 58 s at 170 bpm, floor(657.33) gives 657.
-        float beatsPerSecond = (time * bpm)/15;
-        return Mathf.FloorToInt(beatsPerSecond);
+        float beats = (time * bpm)/15;
+        return Mathf.FloorToInt(beats);
     }
 
     private int BeatCalc(int mesure, int beat)
