@@ -32,7 +32,7 @@ public class Song
        
 
         
-        int counter = 0;int counter2 =0;int counter3=0;
+        int counterB2 = 0;int counterB3 =0;int counterEven=0;
         // The chart starts at measure 8 (step 128) as a lead-in. A measure is charted only if its
         // first step is before length.
         for (int i = 8; i * 16 < length; i++)
@@ -55,7 +55,7 @@ public class Song
             if (even)
             {
                
-                if (counter3==0)
+                if (counterEven==0)
                 {
                    
                     events.Add(new BeatEventProto(BeatCalc(i, 0),true));
@@ -63,14 +63,14 @@ public class Song
                    
                 }
 
-                if (counter3 == 1)
+                if (counterEven == 1)
                 {
                     
                     events.Add(new BeatEventProto(BeatCalc(i, 4), true));
                     events.Add(new BeatEventProto(BeatCalc(i, 8), false));
                 }
 
-                if (counter3 == 2)
+                if (counterEven == 2)
                 {
                   
 
@@ -79,7 +79,7 @@ public class Song
                     events.Add(new BeatEventProto(BeatCalc(i, 12), true));
 
                 }
-                if (counter3 == 3)
+                if (counterEven == 3)
                 {
                    
 
@@ -88,14 +88,14 @@ public class Song
                 }
                 // Each section cycles through four one-measure patterns. Its counter advances only
                 // in that section's measures, so each section begins on pattern 0.
-                counter3 = (counter3 + 1) % 4;
+                counterEven = (counterEven + 1) % 4;
 
 
             }
 
             if (b2)
             {
-                if (counter==0)
+                if (counterB2==0)
                 {
                     events.Add(new BeatEventProto(BeatCalc(i, 0), true));
                   
@@ -105,7 +105,7 @@ public class Song
                    
                 }
 
-                if (counter == 1)
+                if (counterB2 == 1)
                 {
 
                     events.Add(new BeatEventProto(BeatCalc(i, 2), true));
@@ -114,7 +114,7 @@ public class Song
                    
 
                 }
-                if (counter == 2)
+                if (counterB2 == 2)
                 {
                     events.Add(new BeatEventProto(BeatCalc(i, 0), true));
                     events.Add(new BeatEventProto(BeatCalc(i, 6), false));
@@ -124,7 +124,7 @@ public class Song
                     events.Add(new BeatEventProto(BeatCalc(i, 14), false));
 
                 }
-                if (counter == 3)
+                if (counterB2 == 3)
                 {
 
                     events.Add(new BeatEventProto(BeatCalc(i, 2), true));
@@ -136,14 +136,14 @@ public class Song
 
 
                 }
-                counter = (counter+1)%4;
+                counterB2 = (counterB2+1)%4;
 
            
             }
 
            if (b3)
             {
-                if (counter2==0)
+                if (counterB3==0)
                 {
                     events.Add(new BeatEventProto(BeatCalc(i, 0), true));
                     events.Add(new BeatEventProto(BeatCalc(i, 6), false));
@@ -151,7 +151,7 @@ public class Song
                     events.Add(new BeatEventProto(BeatCalc(i, 12), false));
                     
                 }
-                if(counter2==1)
+                if(counterB3==1)
                 {
                     events.Add(new BeatEventProto(BeatCalc(i, 2), true));
                     events.Add(new BeatEventProto(BeatCalc(i, 4), false));
@@ -160,14 +160,14 @@ public class Song
 
 
                 }
-                if (counter2 == 2)
+                if (counterB3 == 2)
                 {
                     events.Add(new BeatEventProto(BeatCalc(i, 0), true));
                     events.Add(new BeatEventProto(BeatCalc(i, 8), false));
                     events.Add(new BeatEventProto(BeatCalc(i, 12), true));
                     events.Add(new BeatEventProto(BeatCalc(i, 14), false));
                 }
-                if (counter2 == 3)
+                if (counterB3 == 3)
                 {
                     events.Add(new BeatEventProto(BeatCalc(i, 2), true));
                     events.Add(new BeatEventProto(BeatCalc(i, 4), false));
@@ -176,7 +176,7 @@ public class Song
                     events.Add(new BeatEventProto(BeatCalc(i, 12), true));
                     events.Add(new BeatEventProto(BeatCalc(i, 14), false));
                 }
-                counter2 = (counter2 +1)%4;
+                counterB3 = (counterB3 +1)%4;
             }
 
         }
