@@ -42,11 +42,11 @@ public class MainMenu : MonoBehaviour
         string[] tasks = { "Graphics", "Project Managment", "Programming", "Audio" };
         // The lower half is split into four rows, one per entry, so names and tasks both need four
         // entries.
-        float heightPern = (Screen.height - y5) / 4;
+        float heightPerRow = (Screen.height - y5) / 4;
         for (int i = 0; i < 4; i++)
         {
-            GUI.Box(new Rect(0, y5 + heightPern*i, widthFull / 2, heightPern), names[i]);
-            GUI.Box(new Rect(widthFull/2, y5 + heightPern * i, widthFull / 2, heightPern), tasks[i]);
+            GUI.Box(new Rect(0, y5 + heightPerRow*i, widthFull / 2, heightPerRow), names[i]);
+            GUI.Box(new Rect(widthFull/2, y5 + heightPerRow * i, widthFull / 2, heightPerRow), tasks[i]);
         }
 
        
