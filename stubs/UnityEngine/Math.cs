@@ -80,9 +80,4 @@ namespace UnityEngine
             return current + Math.Sign(target - current) * maxDelta;
         }
     }
-
-    // Song.cs aliases it; nothing calls a member.
-    public static class Random
-    {
-    }
 }
